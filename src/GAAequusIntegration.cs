@@ -1,0 +1,18 @@
+using System;
+
+
+using UnityEngine;
+
+using GameAnalyticsSDK.Setup;
+
+public class GAAequusIntegration
+{
+    /// <summary>
+    /// Returns immediately and never invokes the callback.
+    /// </summary>
+    public static void ListenForImpressions(Action<string, string> callback)
+    {
+
+    }
+
+}

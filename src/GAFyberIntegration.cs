@@ -1,0 +1,18 @@
+using System;
+
+
+using UnityEngine;
+
+using GameAnalyticsSDK.Setup;
+
+public class GAFyberIntegration
+{
+    /// <summary>
+    /// Returns immediately and never invokes the callback.
+    /// </summary>
+    public static void ListenForImpressions(Action<string> callback)
+    {
+
+    }
+
+}

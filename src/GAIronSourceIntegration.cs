@@ -1,0 +1,22 @@
+using System;
+
+
+using UnityEngine;
+
+using GameAnalyticsSDK.Setup;
+
+public class GAIronSourceIntegration 
+{
+    
+
+    /// <summary>
+    /// Returns immediately and never invokes the callback.
+    /// </summary>
+    public static void ListenForImpressions(Action<string> callback)
+    { 
+        
+
+    }
+
+
+}

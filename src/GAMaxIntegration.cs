@@ -1,0 +1,19 @@
+using System;
+
+
+using UnityEngine;
+
+using GameAnalyticsSDK.Setup;
+
+public class GAMaxIntegration
+{
+    
+
+    /// <summary>
+    /// Returns immediately and never invokes the callback.
+    /// </summary>
+    public static void ListenForImpressions(Action<string> callback)
+    {
+    }
+
+}
