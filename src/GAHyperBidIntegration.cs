@@ -3,7 +3,6 @@ using System;
 
 using UnityEngine;
 
-using GameAnalyticsSDK.Setup;
 
 public class GAHyperBidIntegration : MonoBehaviour{
 

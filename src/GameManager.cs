@@ -66,6 +66,8 @@ public class GameManager : Singleton<GameManager>
     void Init()
     {
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
+        Camera = FindObjectOfType<CameraController>(true);
+        Camera.Init();
         theme = FindObjectOfType<ThemeManager>(true);
         theme.Init();
         shop = FindObjectOfType<ShopManager>(true);

@@ -5,7 +5,6 @@ using System;
 using LantaLin.Helper;
 using Newtonsoft.Json;
 using UnityEngine.Events;
-using LantaLin.Helper.Time;
 using LantaLin.Client.Sound;
 using LantaLin.Currency;
 using CodeStage.AntiCheat.ObscuredTypes;

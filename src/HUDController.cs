@@ -1,5 +1,4 @@
 using CodeStage.AntiCheat.ObscuredTypes;
-using LantaLin.Client.Setting;
 using LantaLin.Client.Sound;
 using LantaLin.Helper.Singleton;
 using TMPro;

@@ -1,4 +1,3 @@
-using LantaLin.Client.Setting;
 using LantaLin.Client.Sound;
 using LantaLin.Helper;
 using LantaLin.Helper.Singleton;

@@ -1,4 +1,3 @@
-using LantaLin.Client.Setting;
 using LantaLin.Helper;
 using TMPro;
 using UnityEngine;

@@ -43,7 +43,7 @@ public class PlaceController : MonoBehaviour, ObjectPoolInterface
         return box.OverlapPoint(_pos);
     }
 
-    public void SetSprite(Type _type, TypeEffect _typeEffect)
+    public void SetSprite(Type _type, TypeEffect _typeEffect = TypeEffect.none)
     {
         state = _type;
 

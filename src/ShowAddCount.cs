@@ -2,7 +2,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using LantaLin.Client.Setting;
 using LantaLin.Helper;
 
 public class ShowAddCount : MonoBehaviour, ObjectPoolInterface

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using IdleArcade;
-using LantaLin.SpecialData;
 using Newtonsoft.Json;
 using Money = CodeStage.AntiCheat.ObscuredTypes.ObscuredUInt;
 using LantaLin.Currency;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using LantaLin;
 using LantaLin.Currency;
-using LantaLin.SpecialData;
+using static LantaLin.SpecialData;
 public class TestShowCurrency : MonoBehaviour
 {
     public NameCurrency type;

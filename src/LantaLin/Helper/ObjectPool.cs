@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using static LantaLin.ComLib.ComboEvent;
 
 namespace LantaLin.Helper
 {

@@ -14,21 +14,6 @@ namespace CafeBazaar.Core.SimpleJSON
         ReadAble
     }
 
-    /// <summary>
-    /// Serialize writes these values as a single byte, so renumbering them changes the binary
-    /// format of existing data.
-    /// </summary>
-    public enum JSONBinaryTag
-    {
-        Array = 1,
-        Class = 2,
-        Value = 3,
-        IntValue = 4,
-        DoubleValue = 5,
-        BoolValue = 6,
-        FloatValue = 7,
-    }
-
     public abstract partial class JSONNode
     {
         #region Common interface
@@ -168,6 +153,10 @@ namespace CafeBazaar.Core.SimpleJSON
                         // This stays set once a quote opens, so a quoted empty value like "" is
                         // still flushed at ',' or a closing bracket.
                         TokenIsQuoted |= QuoteMode;
+                        if (QuoteMode)
+                            sb.Clear();
+                        else
+                            Token += sb.ToString();
                         break;
 
                     case ',':

@@ -10,7 +10,6 @@ using Debug = UnityEngine.Debug;
 
 namespace Dalsaza.Tool.Timer
 {
-    using LantaLin.RemoteSetting;
     public class TimeHelper 
     { 
   

@@ -1,5 +1,4 @@
 using Dalsaza.system.Currency;
-using LantaLin.RemoteSetting;
 using UnityEngine;
 using UnityEngine.UI;
 using LantaLin.Currency;

@@ -6,8 +6,6 @@ using UnityEngine.UI;
 namespace Dalsaza.system.Currency
 {
     using LantaLin.Currency;
-    using UnityEngine.SocialPlatforms.Impl;
-    using Components.TextControllers;
     /// <summary>
     /// One pooled currency icon that moves in two steps to its counter, then credits the amount.
     /// </summary>

@@ -1,12 +1,7 @@
-using Components.TextControllers;
 using LantaLin;
 using LantaLin.Currency;
-using LantaLin.RemoteSetting;
-using LantaLin.Sound;
-using Dalsaza.Tool.Cam;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace Dalsaza.system.Currency
 {

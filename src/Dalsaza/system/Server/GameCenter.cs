@@ -4,7 +4,6 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using System;
 using UnityEngine;
 using UnityEngine.Networking;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System.Text;
 

@@ -1,5 +1,4 @@
 using LantaLin.Helper;
-using Components.TextControllers;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Dalsaza.Tool.Request;
 using System.Collections;

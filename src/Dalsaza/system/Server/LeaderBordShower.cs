@@ -1,4 +1,3 @@
-using Components.TextControllers;
 using UnityEngine;
 using UnityEngine.UI;
 

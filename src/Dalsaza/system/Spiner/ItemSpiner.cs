@@ -1,12 +1,10 @@
 using LantaLin;
 using TMPro;
-using LantaLin.ChestOpener;
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace Dalsaza.system.Spiner
 {
-    using Components.TextControllers;
     /// <summary>
     /// One labelled slot on the wheel: shows the package's reward icon and "+count".
     /// </summary>

@@ -1,12 +1,8 @@
 using CodeStage.AntiCheat.Storage;
-using Components.TextControllers;
 using Dalsaza.Tool.Timer;
 using Dalsaza.system.Currency;
 using LantaLin;
-using LantaLin.Chest;
-using LantaLin.ChestOpener;
 using LantaLin.Currency;
-using LantaLin.OpenChest;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -16,10 +12,7 @@ using Random = UnityEngine.Random;
 namespace Dalsaza.system.Spiner
 {
     using Currency;
-    using LantaLin.Languages;
-    using LantaLin.RemoteSetting;
     using UnityEngine.Events;
-    using UnityEngine.SceneManagement;
     using static Spiner;
 
     /// <summary>

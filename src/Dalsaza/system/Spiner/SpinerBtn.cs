@@ -7,7 +7,6 @@ using UnityEngine.UI;
 
 namespace Dalsaza.system.Spiner
 {
-    using Components.TextControllers;
     /// <summary>
     /// Opens the wheel and shows its state on the menu button.
     /// </summary>

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
-using Unity;
 namespace LantaLin.Compress.String
 {
     static class StringCompressor

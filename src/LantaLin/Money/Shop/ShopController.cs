@@ -1,5 +1,4 @@
 using LantaLin.Currency;
-using LantaLin.Data.DesignData;
 using UnityEngine;
 using UnityEngine.UI;
 

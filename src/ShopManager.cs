@@ -1,0 +1,34 @@
+using LantaLin.Money.Shop;
+using UnityEngine;
+
+/// <summary>
+/// Opens and closes the shop, telling GameManager.shopMenuActive so the board ignores input
+/// while it is open.
+/// </summary>
+public class ShopManager : MonoBehaviour, UiManager.Page
+{
+    public ShopController shop;
+
+    public void Init()
+    {
+        for (int i = 0; i < shop.packagesShow.Length; i++)
+        {
+            shop.packagesShow[i].index = i;
+            shop.packagesShow[i].shop = shop;
+            shop.packagesShow[i].title_txt.text = shop.data.packages[i].packageName;
+        }
+        Hide();
+    }
+
+    public void Show()
+    {
+        this.gameObject.SetActive(true);
+        GameManager.Instance.shopMenuActive?.Invoke(true);
+    }
+
+    public void Hide()
+    {
+        this.gameObject.SetActive(false);
+        GameManager.Instance.shopMenuActive?.Invoke(false);
+    }
+}
