@@ -22,12 +22,20 @@ public class Admob : MonoBehaviour{
         shower =  _shower;
     }
     private void LoadVideo(){
-
+        RewardedAd.Load(_adUnitId, new AdRequest(), (RewardedAd _ad, LoadAdError _error) => {
+            if (_error != null) {
+                print("Admob Load Fail " + _error.GetMessage());
+                return;
+            }
+            rewardedAd = _ad;
+            ShowRewardedAd();
+        });
     }
  
 
     public void ShowRewardedAd(){
-
+        if (rewardedAd != null && rewardedAd.CanShowAd())
+            rewardedAd.Show((Reward _reward) => AddReward());
     }
  bool show;
     /// <summary>

@@ -419,8 +419,19 @@ public class GamePlayController : MonoBehaviour
         GameAnalytics.NewProgressionEvent(GAProgressionStatus.Start, level.type.ToString());
     }
 
+    /// <summary>
+    /// Shows the league of the best combo and its multiplier, and sets nextTarget to where the
+    /// next league starts.
+    /// </summary>
     private void UpdateLeage()
     {
+        Dalsaza.system.Server.LeaderBord leaderBord = Dalsaza.system.Server.GameCenter.instance.leaderBord;
+        Dalsaza.system.Server.LeaderBord.Leage _leage = leaderBord.FindLeage(maxCountTrue);
+        multiplie = _leage.multyplie;
+        GameManager.UI.hud.leageImage_img.sprite = _leage.icon;
+        GameManager.UI.hud.multiplie_txt.text = _leage.multyplie.ToString() + "x";
+        Dalsaza.system.Server.LeaderBord.Leage _next = leaderBord.FindNextLeage(_leage);
+        nextTarget = _next == null ? int.MaxValue : _next.score.x;
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
-// Stand-in for the game's web server and IP-lookup service: answers on loopback from what it was sent and stored in memory.
+// Stand-in for the game's web server and IP-lookup service: answers on loopback from what it was sent and
+// stored, kept in memory and, when a store file is given, in that file across restarts.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,6 +25,19 @@ namespace GameServer
             public string Token;
         }
 
+        private class Entry
+        {
+            public int Game;
+            public int UserId;
+            public Record Record;
+        }
+
+        private class Stored
+        {
+            public List<User> Users;
+            public List<Entry> Entries;
+        }
+
         private class Record
         {
             public int[] Scores = new int[5];
@@ -34,17 +48,27 @@ namespace GameServer
         private readonly List<User> users = new List<User>();
         private readonly Dictionary<(int game, int user), Record> records = new Dictionary<(int game, int user), Record>();
         private readonly HttpListener listener = new HttpListener();
+        private string storeFile;
 
         public int Port { get; private set; }
         public string BaseUrl => "http://127.0.0.1:" + Port + "/";
 
-        public static Server Start()
+        public static Server Start(string storeFile = null)
         {
             for (int attempt = 0; ; attempt++)
             {
                 var probe = new TcpListener(IPAddress.Loopback, 0);
                 probe.Start();
-                var server = new Server { Port = ((IPEndPoint)probe.LocalEndpoint).Port };
+                var server = new Server { Port = ((IPEndPoint)probe.LocalEndpoint).Port, storeFile = storeFile };
+                if (storeFile != null && File.Exists(storeFile))
+                {
+                    var stored = JsonConvert.DeserializeObject<Stored>(File.ReadAllText(storeFile));
+                    server.users.AddRange(stored.Users);
+                    foreach (var e in stored.Entries)
+                    {
+                        server.records[(e.Game, e.UserId)] = e.Record;
+                    }
+                }
                 probe.Stop();
                 server.listener.Prefixes.Add(server.BaseUrl);
                 try
@@ -92,6 +116,11 @@ namespace GameServer
                 lock (gate)
                 {
                     code = Route(context.Request, body, out reply);
+                    if (storeFile != null && context.Request.HttpMethod != "GET")
+                    {
+                        var entries = records.Select(r => new Entry { Game = r.Key.game, UserId = r.Key.user, Record = r.Value }).ToList();
+                        File.WriteAllText(storeFile, JsonConvert.SerializeObject(new Stored { Users = users, Entries = entries }));
+                    }
                 }
             }
             catch (Exception e)

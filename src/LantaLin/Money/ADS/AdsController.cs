@@ -27,6 +27,11 @@ namespace LantaLin.Money.ADS
         public void Show(SpecialData.Ads _type, UnityAction _reward = null)
         {
             print("PlayAds");
+            AdsHandler.Instance.ShowVideo(() =>
+            {
+                if (_reward != null)
+                    _reward();
+            }, null, null);
         }
 
 

@@ -1,3 +1,4 @@
+using CafeBazaar.Billing;
 using LantaLin.Currency;
 using UnityEngine;
 using UnityEngine.UI;
@@ -21,9 +22,19 @@ namespace LantaLin.Money.Shop
         {
 
         }
+        /// <summary>
+        /// The package's reward is credited only when the store answers that it was paid.
+        /// </summary>
         public void Buy(int _index)
         {
-
+            Package package = data.packages[_index];
+            BazaarBilling.Purchase(package.packageName, (BazaarResponse<PurchaseInfo> _response) =>
+            {
+                if (_response.Successful && _response.Body.State == CafeBazaar.Core.PurchaseState.Purchased)
+                    CurrencyManager.Instance.AddCurrency(package.reward, "Shop", package.packageName);
+                else
+                    print("Not Paid : " + _response.Message);
+            });
         }
         /// <summary>
         /// This can be run from the component's context menu in the editor.
