@@ -905,7 +905,8 @@ public class GamePlayController : MonoBehaviour
 
     /// <summary>
     /// Builds one entry per clue block in the same order as ResultRow. An entry is true while any
-    /// cell of that block is still not Empety.
+    /// cell of that block is still covered; a cell opened by a tap (Empety) or by auto-complete
+    /// (Flag) counts as done.
     /// </summary>
     void ChekAutoFillShowerNumberRow(int _index)
     {
@@ -917,7 +918,7 @@ public class GamePlayController : MonoBehaviour
             if (matris[i, _index])
             {
                 count++;
-                if (showers[i, _index].state != PlaceController.Type.Empety)
+                if (showers[i, _index].state == PlaceController.Type.Fill)
                 {
                     info = false;
                 }
@@ -954,7 +955,7 @@ public class GamePlayController : MonoBehaviour
             if (matris[_index, i])
             {
                 count++;
-                if (showers[_index, i].state != PlaceController.Type.Empety)
+                if (showers[_index, i].state == PlaceController.Type.Fill)
                 {
                     info = false;
                 }

@@ -98,7 +98,7 @@ namespace UnityEngine
         public static string persistentDataPath => Folder("Persistent");
         public static string streamingAssetsPath => Folder(Path.Combine("Assets", "StreamingAssets"));
         public static int targetFrameRate { get; set; }
-        public static void OpenURL(string url) => Console.WriteLine("OpenURL: " + url);
+        public static void OpenURL(string url) => Debug.output("OpenURL: " + url);
     }
 
     /// <summary>Kept in memory and written to prefs.json in the data folder at the end of each frame and on Save.</summary>
