@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
+using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
@@ -101,8 +102,11 @@ namespace UnityEngine.Networking
             }
             catch (Exception e)
             {
+                // Unity's own texts for a request that got no answer.
                 isNetworkError = true;
-                error = e.InnerException?.Message ?? e.Message;
+                error = e is TaskCanceledException ? "Request timeout"
+                    : (e as HttpRequestException)?.HttpRequestError == HttpRequestError.NameResolutionError ? "Cannot resolve destination host"
+                    : "Cannot connect to destination host";
             }
             return new UnityWebRequestAsyncOperation { isDone = true };
         }
