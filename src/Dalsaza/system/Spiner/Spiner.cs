@@ -256,6 +256,7 @@ namespace Dalsaza.system.Spiner
         public void Ready(int _value)
         {
             state = State.Ready;
+            ObscuredPrefs.SetInt("SpinState"+name, (int)state);
             SetInformation();
 
         }
