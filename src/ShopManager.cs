@@ -15,14 +15,18 @@ public class ShopManager : MonoBehaviour, UiManager.Page
         {
             shop.packagesShow[i].index = i;
             shop.packagesShow[i].shop = shop;
-            shop.packagesShow[i].title_txt.text = shop.data.packages[i].packageName;
         }
         Hide();
     }
 
+    /// <summary>
+    /// Titles are read once shown: ShopController loads its data in its Awake, which runs then.
+    /// </summary>
     public void Show()
     {
         this.gameObject.SetActive(true);
+        for (int i = 0; i < shop.packagesShow.Length; i++)
+            shop.packagesShow[i].title_txt.text = shop.data.packages[i].packageName;
         GameManager.Instance.shopMenuActive?.Invoke(true);
     }
 

@@ -1,5 +1,6 @@
 // Stand-in for the CodeStage Anti-Cheat Toolkit's obscured types: plain values with the
-// conversions the game uses (no in-memory encryption).
+// conversions the game uses (no in-memory encryption). ObscuredUInt writes its plain value to JSON,
+// so design data that holds one (shop packages) keeps it through Newtonsoft.
 using System;
 
 namespace CodeStage.AntiCheat.ObscuredTypes
@@ -17,7 +18,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
     [Serializable]
     public struct ObscuredUInt
     {
-        [UnityEngine.SerializeField] uint value;
+        [UnityEngine.SerializeField, Newtonsoft.Json.JsonProperty] uint value;
         public uint GetDecrypted() => value;
         public static implicit operator ObscuredUInt(uint v) => new ObscuredUInt { value = v };
         public static implicit operator uint(ObscuredUInt v) => v.value;

@@ -180,6 +180,7 @@ namespace LantaLin.Currency
                 get { return CurrencyManager.instance.dataDesing.Currencyies[(int) type].icon; }
             }
 
+            [Newtonsoft.Json.JsonIgnore]
             public Transform GetLastShower
             {
                 get { return CurrencyManager.instance.dataDesing.Currencyies[(int) type].LastShower; }
