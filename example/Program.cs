@@ -43,7 +43,7 @@ public static class Program
                 case "click": return Host.Click(w[1]);
                 case "key": return Host.Key(w[1]);
                 case "wait": Host.Wait(float.Parse(w[1], CultureInfo.InvariantCulture)); return null;
-                case "menu": return Host.Menu(w[1], string.Join(" ", w, 2, w.Length - 2));
+                case "menu": return Menu(w);
                 case "pause": Host.Pause(); return null;
                 case "screen": return Host.Screen();
                 default: return Help;
@@ -53,5 +53,15 @@ public static class Program
         {
             return Help;
         }
+    }
+
+    /// <summary>Object names may have spaces (Main Camera): tries each split of the words into object and item.</summary>
+    static string Menu(string[] w)
+    {
+        string result = Help;
+        for (int i = 2; i < w.Length; i++)
+            if ((result = Host.Menu(string.Join(" ", w, 1, i - 1), string.Join(" ", w, i, w.Length - i))) == null)
+                break;
+        return result;
     }
 }
