@@ -43,7 +43,7 @@ namespace Tests
                 Host.Click("Convert");
             Assert.Equal("الماس کافی نیست", Text("MessageBox"));
             Host.Click("Submit");
-            Assert.True(Obj("Shop").activeSelf);
+            Assert.True(Obj("ShopPage").activeSelf);
             Play.Restart();
             Assert.Equal(("0", "8"), (Text("GemCounter"), Text("PowerUp_Hint1Counter")));
         }
@@ -100,7 +100,7 @@ namespace Tests
         {
             Play.Start();
             Object.FindObjectOfType<ShopController>(true).data.packages[0].packageName = "gem_sale";
-            Host.Menu("Shop", "SaveData");
+            Host.Menu("ShopPage", "SaveData");
             Play.Restart();
             try
             {
@@ -116,7 +116,7 @@ namespace Tests
             {
                 BazaarBilling.answerPaid = false;
                 Object.FindObjectOfType<ShopController>(true).data.packages[0].packageName = "gem_small";
-                Host.Menu("Shop", "SaveData");
+                Host.Menu("ShopPage", "SaveData");
             }
             Host.Click("CloseShop");
             Host.Click("Play");
@@ -179,7 +179,7 @@ namespace Tests
             Assert.NotEqual(58u, Count(Gem) + Count(PowerUp_Hint1) + Count(Heart));
             Host.Menu("Main Camera", "Set Value");
             Assert.Equal(new Vector2(1080, 1920), Object.FindObjectOfType<CameraController>().resolation);
-            Host.Menu("Shop", "SaveData");
+            Host.Menu("ShopPage", "SaveData");
             Assert.Contains("gem_small", LantaLin.Data.DesignData.GetConfig("Shop"));
             Host.Menu("RewardPage", "Show Test");
             Host.Click("Claim");
