@@ -29,6 +29,8 @@ namespace Tests
         {
             Application.dataFolderSetting = folder ?? NewFolder();
             Log.Clear();
+            // Boards are random; a fixed seed makes each run of a test play the same board.
+            UnityEngine.Random.InitState(7);
             GameScene.Load();
             Host.Frame();
         }

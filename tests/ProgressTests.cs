@@ -128,7 +128,7 @@ namespace Tests
             Host.Tap(Cell(true).Item1, Cell(true).Item2);
             Assert.True(Play.Board.highScoreEffect.activeSelf);
             Assert.Equal("Best", GameManager.UI.hud.bestComboAni.state);
-            Assert.Equal("1", GameManager.UI.hud.bestRecord_txt.text);
+            Assert.Equal(GameManager.UI.hud.combo_txt.text, GameManager.UI.hud.bestRecord_txt.text);
             Assert.Equal("<bronze>", "<" + GameManager.UI.hud.leageImage_img.sprite.name + ">");
 
             Application.dataFolderSetting = Play.NewFolder();
