@@ -151,6 +151,5 @@ namespace UnityEngine
         public static int Range(int min, int max) => max <= min ? min : random.Next(min, max);
         public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
         [Obsolete] public static int RandomRange(int min, int max) => Range(min, max);
-        public static float value => (float)random.NextDouble();
     }
 }
