@@ -845,7 +845,7 @@ public class GamePlayController : MonoBehaviour
             {
                 _num++;
             }
-            if (showers[i, _index.y].state == PlaceController.Type.Flag || showers[i, _index.y].state == PlaceController.Type.Fill)
+            if (showers[i, _index.y].state == PlaceController.Type.Flag || showers[i, _index.y].state == PlaceController.Type.Fill || showers[i, _index.y].state == PlaceController.Type.Empety)
             {
                 showers[i, _index.y].SetSprite(matris[i, _index.y] ? PlaceController.Type.Flag : PlaceController.Type.Empety, PlaceController.TypeEffect.Fill);
             }
@@ -885,7 +885,7 @@ public class GamePlayController : MonoBehaviour
             {
                 _num++;
             }
-            if (showers[_index.x, i].state == PlaceController.Type.Flag || showers[_index.x, i].state == PlaceController.Type.Fill)
+            if (showers[_index.x, i].state == PlaceController.Type.Flag || showers[_index.x, i].state == PlaceController.Type.Fill || showers[_index.x, i].state == PlaceController.Type.Empety)
             {
                 showers[_index.x, i].SetSprite(matris[_index.x, i] ? PlaceController.Type.Flag : PlaceController.Type.Empety, PlaceController.TypeEffect.Fill);
             }
@@ -1064,6 +1064,7 @@ public class GamePlayController : MonoBehaviour
 
     void Coin(Vector2 _pos)
     {
+        coin.Born(_pos, AddCoin);
     }
 
     void AddCoin()

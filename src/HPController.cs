@@ -66,10 +66,10 @@ public class HPController : MonoBehaviour
             DateTime lastTime = JsonConvert.DeserializeObject<DateTime>(savetime);
             print(lastTime);
             TimeSpan nowSpan = DateTime.Now - lastTime;
-            // Whole refill periods passed, capped at capacity; e.g. 75 s away at 20 s per life
+            // Whole refill periods passed, capped at the room left; e.g. 75 s away at 20 s per life
             // gives 3 lives.
             ObscuredUInt heartAdd = (ObscuredUInt)Math.Clamp(
-                (uint)(nowSpan.TotalSeconds / timeFillHeart), 0, hpCapecity);
+                (uint)(nowSpan.TotalSeconds / timeFillHeart), 0, hpCapecity - nowHp);
 
             AddHp(heartAdd);
             print(nowSpan.TotalSeconds + "s _ " + heartAdd);

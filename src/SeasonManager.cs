@@ -175,8 +175,7 @@ public class SeasonManager : MonoBehaviour
     void CompleteEnd()
     {
         GameManager.Instance.GamePlay().photo.SetAnimation("MoveEnd");
-        // Tile passed to Show is the in-season index, not the overall level.
-        seasons[season].levels[levelSeason].Show(true, true, levelSeason);
+        seasons[season].levels[levelSeason].Show(true, false, level);
         // The overall and in-season indices always rise together.
         level++;
         levelSeason++;

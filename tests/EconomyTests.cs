@@ -54,7 +54,7 @@ namespace Tests
             Play.Start();
             var spiner = Object.FindObjectOfType<Spiner>(true);
             foreach (var package in spiner.packages)
-                package.Chance = package.name == "Prize2" ? 10 : 0;
+                package.Chance = package.name == "Prize2" ? 1 : 0;
             Host.Click("Wheel");
             Random.InitState(3);
             Host.Click("SpinWheel");
@@ -137,9 +137,10 @@ namespace Tests
             sound.Play(1001, 1.5f);
             var source = sound.players[1].audioSources.Single(a => a.isPlaying);
             Assert.Equal(("True", 1.5f), (source.clip.name, source.pitch));
+            sound.Play(1004);
             sound.Stop(1001);
-            Assert.False(source.isPlaying);
-            foreach (var (key, volume) in new[] { ("A", -4080f), ("S", -80f), ("D", 920f) })
+            Assert.Equal(new[] { "Hint" }, sound.players[1].audioSources.Where(a => a.isPlaying).Select(a => a.clip.name));
+            foreach (var (key, volume) in new[] { ("A", -80f), ("S", 0f), ("D", 20f) })
             {
                 Host.Key(key);
                 Assert.True(sound.mainMixer.GetFloat("Master", out float value) && value == volume);
@@ -181,6 +182,7 @@ namespace Tests
             Assert.Equal(new Vector2(1080, 1920), Object.FindObjectOfType<CameraController>().resolation);
             Host.Menu("ShopPage", "SaveData");
             Assert.Contains("gem_small", LantaLin.Data.DesignData.GetConfig("Shop"));
+            Assert.Null(Host.Menu("Currency", "SaveData"));
             Host.Menu("RewardPage", "Show Test");
             Host.Click("Claim");
             uint gems = Count(Gem) + uint.Parse(Text("RewardCount").TrimStart('+'));

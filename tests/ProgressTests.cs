@@ -75,11 +75,11 @@ namespace Tests
             Mistake();
             Mistake();
             Host.Pause();
-            // The game was closed 45 seconds ago: two refill periods have passed.
-            ObscuredPrefs.SetString("Time", JsonConvert.SerializeObject(DateTime.Now.AddSeconds(-45)));
+            // The game was closed 90 seconds ago: four refill periods have passed, with room for three.
+            ObscuredPrefs.SetString("Time", JsonConvert.SerializeObject(DateTime.Now.AddSeconds(-90)));
             EngineHost.Unload();
             Play.Start(Application.dataFolderSetting);
-            Assert.Equal(4u, Hearts);
+            Assert.Equal(5u, Hearts);
         }
 
         [Fact]
@@ -152,12 +152,14 @@ namespace Tests
             int trueCells = Play.Board.matris.Cast<bool>().Count(t => t);
             Solve();
             Host.Wait(4);
-            Assert.Equal(gems + (uint)trueCells, Count(LantaLin.SpecialData.NameCurrency.Gem));
+            // One coin per correct tap, then the level's reward per true cell.
+            Assert.Equal(gems + 2 * (uint)trueCells, Count(LantaLin.SpecialData.NameCurrency.Gem));
+            Assert.DoesNotContain(Play.Board.showers.Cast<PlaceController>(), p => p.state == PlaceController.Type.Explotion);
             Assert.Equal("+" + trueCells, GameManager.UI.resultPage.count_txt.text);
             Assert.True(Play.Board.photo.gameObject.activeSelf);
             Host.Click("Double");
             Host.Wait(4);
-            Assert.Equal(gems + 2 * (uint)trueCells, Count(LantaLin.SpecialData.NameCurrency.Gem));
+            Assert.Equal(gems + 3 * (uint)trueCells, Count(LantaLin.SpecialData.NameCurrency.Gem));
             Assert.Equal("مرحله2", GameManager.UI.selectLevel.title_txt.text);
             string screen = Host.Screen();
             Assert.Contains("progress 4/1", screen);
@@ -174,6 +176,7 @@ namespace Tests
             Host.Click("Continue");
             Host.Wait(4);
             Assert.Equal("دریافت جایزه", GameManager.UI.selectLevel.title_txt.text);
+            Assert.Contains("4:Hard done", Host.Screen());
             Host.Click("PlayLevel");
             Host.Click("Claim");
             uint gems = Count(LantaLin.SpecialData.NameCurrency.Gem);
@@ -191,6 +194,7 @@ namespace Tests
             Host.Wait(4);
             Host.Click("Continue");
             Host.Wait(4);
+            Assert.Contains("7:Easy done", Host.Screen());
             Host.Click("PlayLevel");
             Host.Wait(2);
             Assert.True(EngineHost.Objects.First(g => g.name == "EndScreen").activeSelf);

@@ -41,6 +41,7 @@ namespace LantaLin.Currency
             [SerializeField] private CodeStage.AntiCheat.ObscuredTypes.ObscuredUInt firstCount;
             [SerializeField] private CodeStage.AntiCheat.ObscuredTypes.ObscuredUInt nowCount;
             [SerializeField] private UnityEngine.Events.UnityEvent noCurrency;
+            [Newtonsoft.Json.JsonIgnore]
             public Action<uint> changeValueEvents;
             public string msg;
             private List<Transform> showers = new List<Transform>();

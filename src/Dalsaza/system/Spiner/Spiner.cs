@@ -161,9 +161,9 @@ namespace Dalsaza.system.Spiner
             // The int overload excludes the top, so the roll is in 0..sum-1.
             sum = Random.Range(0, sum);
             index = 0;
-            // Walks forward while roll > 0. Chances 10,10,10 with roll 15: i=0 leaves 5, i=1
-            // leaves -5, stops, index=1. A roll of 0 always picks package 0, whatever its Chance.
-            for (int i = 0; i < length && sum > 0; i++)
+            // Walks forward while roll >= 0. Chances 10,10,10 with roll 15: i=0 leaves 5, i=1
+            // leaves -5, stops, index=1. Each package wins exactly Chance of the sum rolls.
+            for (int i = 0; i < length && sum >= 0; i++)
             {
                 index =i;
                 sum -= packages[i].Chance;

@@ -38,20 +38,20 @@ namespace LantaLin.Client.Sound
 
         public void Update()
         {
-            // These keyboard shortcuts pass raw values through SetVolumeMaster, so they are scaled
-            // like any other argument.
+            // These keyboard shortcuts mute (-80 dB), reset (0 dB) and boost (+20 dB) the master on
+            // the scale that SetVolumeMaster applies.
             if (Input.GetKeyDown(KeyCode.A))
             {
-                SetVolumeMaster(-80);
+                SetVolumeMaster(0);
 
             }
             else if (Input.GetKeyDown(KeyCode.S))
             {
-                SetVolumeMaster(0);
+                SetVolumeMaster(1.6f);
             }
             else if (Input.GetKeyDown(KeyCode.D))
             {
-                SetVolumeMaster(20);
+                SetVolumeMaster(2);
             }
             else if (Input.GetKeyDown(KeyCode.W))
             {
@@ -118,11 +118,11 @@ namespace LantaLin.Client.Sound
         }
         public void MuteMasterMixer()
         {
-            SetVolumeMaster(-80);
+            SetVolumeMaster(0);
         }
         public void UnMuteMasterMixer()
         {
-            SetVolumeMaster(0);
+            SetVolumeMaster(1.6f);
         }
 
         public void SetVolumeCategoryMixer(SpecialData.Sound.Category _category, int _volume = 0)
@@ -132,7 +132,7 @@ namespace LantaLin.Client.Sound
         }
         public void MuteCategoryMixer(SpecialData.Sound.Category _category)
         {
-            SetVolumeCategoryMixer(_category, 0);
+            SetVolumeCategoryMixer(_category, -80);
         }
 
         public void UnMuteCategoryMixer(SpecialData.Sound.Category _category)
@@ -224,14 +224,16 @@ namespace LantaLin.Client.Sound
                 mixer = _category.mixer;
                 length = _max;
                 category = _category;
-                // All sources of a category live on one new GameObject named after the category.
+                // A category's sources live on their own GameObjects under one named after the
+                // category, so each source carries the name of the sound it plays.
                 gameObject = new GameObject();
                 gameObject.transform.parent = _parent;
                 name = gameObject.name = category.name;
                 audioSources = new AudioSource[length];
                 for (int i = 0; i < length; i++)
                 {
-                    audioSources[i] = gameObject.AddComponent<AudioSource>();
+                    audioSources[i] = new GameObject().AddComponent<AudioSource>();
+                    audioSources[i].transform.parent = gameObject.transform;
                     audioSources[i].outputAudioMixerGroup = category.mixer;
                 }
             }
