@@ -69,10 +69,12 @@ public class AchivmentData : ScriptableObject
 
     /// <summary>
     /// Returns true when at least one level target is crossed. Each level crossed adds firstReward
-    /// + newIndex*factorReward to the pending reward.
+    /// + newIndex*factorReward to the pending reward. A finished achievement adds nothing.
     /// </summary>
     public bool Use()
     {
+        if (finish)
+            return false;
         nowCount++;
         if (nowCount >= nowLevel)
         {
@@ -116,6 +118,8 @@ public class AchivmentData : ScriptableObject
     /// </summary>
     public bool Use(uint _value)
     {
+        if (finish)
+            return false;
         nowCount += _value;
         if (nowCount >= nowLevel)
         {

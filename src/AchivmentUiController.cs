@@ -35,7 +35,7 @@ public class AchivmentUiController : MonoBehaviour , ObjectPoolInterface
         // Example: 45 of 100 fills 0.45 of the bar.
         progesBar_img.fillAmount = (float)_data.nowCount * 1f / (float)_data.nowLevel;
         button.onClick.RemoveAllListeners();
-        button.onClick.AddListener(()=> Show(_index, _data));
+        button.onClick.AddListener(()=> FindObjectOfType<AchivmentController>().GiveReward(_index));
         gameObject.SetActive(true);
         countReward_txt.text = _data.NextReward;
         // The button is clickable only while a reward is pending.

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using LantaLin.Compress.String;
 using LantaLin.Currency;
 using LantaLin.Data;
 using Newtonsoft.Json;
@@ -66,7 +65,7 @@ namespace Tests
             Assert.Equal(("Show", "2/5", 2u, "20/54", 9u), (ctl.ani.state, linear.shower.value_txt.text, linear.giveReward, geometric.shower.value_txt.text, geometric.giveReward));
             Assert.True(linear.shower.readyReward.activeSelf && linear.shower.button.interactable);
 
-            ctl.GiveReward(0);
+            linear.shower.button.onClick.Invoke();
             Assert.Equal(2u, currencies.CountCurrency((int)NameCurrency.Gem));
             Assert.False(linear.shower.readyReward.activeSelf || linear.shower.button.interactable || ctl.ani.GetBool("Show"));
 
@@ -75,6 +74,14 @@ namespace Tests
             ctl.Load();
             Assert.Equal((0u, 5u, 20u, 54u, 9u, true), (ctl.achivments[0].giveReward, ctl.achivments[0].nowLevel,
                 ctl.achivments[1].nowCount, ctl.achivments[1].nowLevel, ctl.achivments[1].giveReward, ctl.ani.GetBool("Show")));
+
+            var goal = ctl.achivments[1];
+            goal.maxLevel = 4;
+            ctl.Use(Achivment.Coin, 40);
+            uint pending = goal.giveReward;
+            Assert.True(goal.finish);
+            Assert.False(goal.Use(1000) || goal.Use());
+            Assert.Equal((4, pending), (goal.indexLevel, goal.giveReward));
         }
 
         [Fact]
@@ -157,12 +164,9 @@ namespace Tests
             string longText = string.Concat(Enumerable.Range(0, 20000).Select(i => i * 7919 % 10007));
             DataManager.SetInt("i", 1);
             DataManager.SetString("s", longText);
-            var tables = new[] { "Int", "Float", "String", "Bool" }.Select(t => new DataManager.Data { Key = t, Value = DataManager.FindData(t) });
-            string saved = StringCompressor.CompressString(JsonConvert.SerializeObject(tables));
-            DataManager.SaveDataUserOnServer();
-            Assert.Contains(saved.Length.ToString(), Play.Log);
-            DataManager.SetInt("i", 2);
-            DataManager.SetString("s", "");
+            string saved = DataManager.SaveDataUserOnServer();
+            DataManager.DeleteAll();
+            Assert.Equal((0, ""), (DataManager.GetInt("i"), DataManager.GetString("s")));
             DataManager.LoadDataUser(saved);
             Assert.Equal((1, longText), (DataManager.GetInt("i"), DataManager.GetString("s")));
 
@@ -170,13 +174,9 @@ namespace Tests
             config.Save();
             Assert.Equal("Gem", new CurrencyManager.Data { name = "Currency" }.Load<CurrencyManager.Data>(null).Currencyies[0].name);
             Assert.Same(config, new CurrencyManager.Data { name = "Unsaved" }.Load(config));
-
-            var db = new Mono.Data.Sqlite.SqliteConnection("URI=file:" + Application.dataPath + "/LantaLin/Editor/sgwjwlkldjia.s3db");
-            db.Open();
-            new Microsoft.Data.Sqlite.SqliteCommand("INSERT INTO DataGame VALUES ('level', 'old')", db).ExecuteNonQuery();
-            db.Close();
-            DesignData.UpdateData("[{\"Key\":\"level\",\"Value\":\"new\"}]");
-            Assert.Equal("[{\"Key\":\"level\",\"Value\":\"new\"}]", DataManager.FindData("DataGame"));
+            config.Currencyies[0].name = "Hint";
+            DesignData.UpdateData(JsonConvert.SerializeObject(new[] { new DesignData.Data { Key = "Currency", Value = JsonConvert.SerializeObject(config) } }));
+            Assert.Equal("Hint", new CurrencyManager.Data { name = "Currency" }.Load<CurrencyManager.Data>(null).Currencyies[0].name);
         }
 
         [Fact]

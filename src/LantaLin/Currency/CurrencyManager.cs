@@ -476,7 +476,7 @@ namespace LantaLin.Currency
         }
 
         /// <summary>
-        /// Only reopens the databases through DataManager.DeleteAll; currency counts in
+        /// Empties DataManager's tables through DataManager.DeleteAll; currency counts in
         /// ObscuredPrefs are not touched.
         /// </summary>
         [ContextMenu("Delete")]

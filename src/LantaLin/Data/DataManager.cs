@@ -357,14 +357,18 @@ namespace LantaLin.Data
         }
 
         /// <summary>
-        /// Only reopens the connection and re-runs table creation; the existing file is neither
-        /// deleted nor recopied here.
+        /// Reopens the connection, re-runs table creation and empties every table; the file itself
+        /// is neither deleted nor recopied here.
         /// </summary>
         public static void DeleteAll()
         {
             Debug.Log("Delete Data");
             isInit = false;
             Init();
+            dbcmd = dbconn.CreateCommand();
+            dbcmd.CommandText = "DELETE FROM Int; DELETE FROM Float; DELETE FROM String; DELETE FROM Bool; DELETE FROM DataGame;";
+            dbcmd.ExecuteNonQuery();
+            dbcmd.Dispose();
         }
 
 
@@ -407,9 +411,9 @@ namespace LantaLin.Data
 
         /// <summary>
         /// Builds one entry per type table holding that table's rows as JSON, then compresses the
-        /// whole array; only the compressed length is logged.
+        /// whole array, logs its length and returns it.
         /// </summary>
-        public static void SaveDataUserOnServer()
+        public static string SaveDataUserOnServer()
         {
             var datasList = new Data[tableName.Length];
             for (var i = 0; i < tableName.Length; ++i)
@@ -419,7 +423,9 @@ namespace LantaLin.Data
                 datasList[i].Value = FindData(tableName[i]);
             }
 
-            Debug.Log(StringCompressor.CompressString(JsonConvert.SerializeObject(datasList)).Length);
+            string data = StringCompressor.CompressString(JsonConvert.SerializeObject(datasList));
+            Debug.Log(data.Length);
+            return data;
         }
 
         /// <summary>
@@ -435,8 +441,6 @@ namespace LantaLin.Data
             {
                 datasList[i].Key = tableName[i];
                 datasList[i].Value = datasList[i].Value;
-                // Setdata only updates rows that already exist, so saved keys missing from the
-                // local tables are dropped.
                 Setdata(datasList[i].Key, datasList[i].Value);
             }
         }
@@ -470,8 +474,8 @@ namespace LantaLin.Data
         }
 
         /// <summary>
-        /// Updates existing rows of the given table from a JSON array of Key and Value pairs; rows
-        /// with keys not present are not inserted.
+        /// Writes the given table's rows from a JSON array of Key and Value pairs: a key already there
+        /// is updated, any other is inserted.
         /// </summary>
         public static void Setdata(string _key, string _data)
         {
@@ -490,9 +494,16 @@ namespace LantaLin.Data
                 dbcmd.CommandText = string.Format(sqlQueryUpdate, _key);
                 AddParameter(dbcmd, "@value", cashDatas[i].Value);
                 AddParameter(dbcmd, "@key", cashDatas[i].Key);
-                reader = dbcmd.ExecuteReader();
+                if (dbcmd.ExecuteNonQuery() == 0)
+                {
+                    dbcmd.Dispose();
+                    dbcmd = dbconn.CreateCommand();
+                    dbcmd.CommandText = string.Format(sqlQueryInsert, _key);
+                    AddParameter(dbcmd, "@key", cashDatas[i].Key);
+                    AddParameter(dbcmd, "@value", cashDatas[i].Value);
+                    dbcmd.ExecuteNonQuery();
+                }
                 dbcmd.Dispose();
-                reader.Close();
             }
         }
     }

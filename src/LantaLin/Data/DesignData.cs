@@ -211,12 +211,13 @@ namespace LantaLin.Data
         }
 
         /// <summary>
-        /// Routes through DataManager's connection rather than this class's own database.
+        /// Writes each Key and Value pair of the JSON array through SetConfig.
         /// </summary>
         public static void UpdateData(string _data)
         {
             Debug.Log(_data);
-            DataManager.Setdata(configTable, _data);
+            foreach (var data in JsonConvert.DeserializeObject<Data[]>(_data))
+                SetConfig(data.Key, data.Value);
         }
     }
 }
