@@ -75,6 +75,7 @@ public class AdsHandler : Singleton<AdsHandler>
     public IEnumerator CheckCountry(UnityEngine.Events.UnityAction<CountryData> result){
          UnityWebRequest request = UnityWebRequest.Get("http://ip-api.com/json");
          yield return   request.SendWebRequest();
+         try {
          if (request.isNetworkError || request.isHttpError)
 		{
              Debug.Log(request.error);
@@ -82,8 +83,11 @@ public class AdsHandler : Singleton<AdsHandler>
             print(request.downloadHandler.text);
             result(Newtonsoft.Json.JsonConvert.DeserializeObject<CountryData>(request.downloadHandler.text));
         }
-        // Reached on both the error and success paths, so the request is always released.
+         } finally {
+        // Reached on the error and success paths and when either throws, so the request is
+        // always released.
         request.Dispose();
+         }
     }
   
     

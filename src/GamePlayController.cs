@@ -337,7 +337,7 @@ public class GamePlayController : MonoBehaviour
                         // states only make sense with the solution they were saved with.
                         matris[i, j] = data[i, j].main;
                         showers[i, j].SetSprite(data[i, j].state);
-                        if (data[i, j].state == PlaceController.Type.Empety)
+                        if (data[i, j].state == PlaceController.Type.Fill)
                             emptySpace++;
                     }
                 }

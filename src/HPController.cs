@@ -126,7 +126,8 @@ public class HPController : MonoBehaviour
         UseHp(1);
 
         full = nowHp >= hpCapecity;
-        if (full)
+        // The countdown starts afresh when the stock was full before this spend.
+        if (nowHp + 1 >= hpCapecity)
         {
             timeCash = timeFillHeart;
         }

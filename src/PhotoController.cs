@@ -64,9 +64,8 @@ public class PhotoController : MonoBehaviour
     {
         gameObject.SetActive(true);
         target = _target;
-        // Start scale comes from this transform, while the lerp writes to the renderer's
-        // transform.
-        firstScale=transform.localScale;
+        // Start scale comes from the renderer's transform, which the lerp writes to.
+        firstScale=sr.transform.localScale;
         targetScale = _scale;
         distance = Vector2.Distance(transform.position, target);
         action = _eaction;

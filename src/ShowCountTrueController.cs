@@ -50,9 +50,9 @@ public class ShowCountTrueController : MonoBehaviour, ObjectPoolInterface
 
     internal void HideShower(List<bool> _numbers)
     {
-        // _numbers lines up with texts and ani by index, so it must not be longer than either
-        // array. Only false entries play the Hide animation.
-        for (int i = 0; i < _numbers.Count; i++)
+        // _numbers lines up with texts and ani by index; entries beyond texts.Length are not
+        // shown, as in Show. Only false entries play the Hide animation.
+        for (int i = 0; i < _numbers.Count && i < texts.Length; i++)
         {
             texts[i].color = _numbers[i] ? ThemeManager.theme.trueNumberColor : ThemeManager.theme.falseNumberColor;
             if (!_numbers[i])
@@ -64,7 +64,7 @@ public class ShowCountTrueController : MonoBehaviour, ObjectPoolInterface
 
     public void HideAllNumber()
     {
-        for (int i = 0; i < countNumber; i++)
+        for (int i = 0; i < countNumber && i < texts.Length; i++)
         {
             texts[i].color = ThemeManager.theme.falseNumberColor;
         }

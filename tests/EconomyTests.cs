@@ -39,6 +39,12 @@ namespace Tests
             Host.Wait(1.2f);
             Assert.Equal("40", Text("GemCounter"));
             Assert.Contains("GemLabel: 40", Host.Screen());
+            // A change made on a paused frame (no time passes) still runs once time runs again.
+            Time.deltaTime = 0;
+            Host.Click("Convert");
+            Time.deltaTime = 0.02f;
+            Host.Wait(2.2f);
+            Assert.Equal("30", Text("GemCounter"));
             for (int i = 0; i < 5; i++)
                 Host.Click("Convert");
             Assert.Equal("الماس کافی نیست", Text("MessageBox"));
@@ -74,6 +80,17 @@ namespace Tests
             Assert.Equal("آماده", Text("WheelTimer"));
             Play.Restart();
             Assert.Equal("آماده", Text("WheelTimer"));
+
+            // 150 s away with a 60 s period: two fire, and the 30 s already passed are kept.
+            CodeStage.AntiCheat.Storage.ObscuredPrefs.SetString("OldTimeDaily", Newtonsoft.Json.JsonConvert.SerializeObject(System.DateTime.Now.AddSeconds(-150)));
+            int fired = 0;
+            for (int start = 0; start < 2; start++)
+            {
+                var timer = new GameObject("Daily").AddComponent<Dalsaza.Tool.Timer.Timer>();
+                timer.period = 60;
+                timer.Init(n => fired += n);
+                Assert.Equal((2, 30f), (fired, (float)timer.timeRemind));
+            }
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using LantaLin.Client.Sound;
 using UnityEngine;
 using Xunit;
@@ -95,6 +96,16 @@ namespace Tests
                 Host.Tap(i, y);
             Assert.All(Enumerable.Range(0, 5), i => Assert.NotEqual(PlaceController.Type.Fill, board.showers[i, y].state));
             Assert.All(board.showersRow[y].texts.Where(t => t.gameObject.activeSelf), t => Assert.Equal(ThemeManager.theme.falseNumberColor, t.color));
+
+            // A clue row given more numbers than it has texts shows what fits and greys it all.
+            var clue = board.showersRow[y];
+            var numbers = Enumerable.Repeat(1, clue.texts.Length + 2).ToList();
+            typeof(ShowCountTrueController).GetMethod("Show", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(clue, new object[] { numbers });
+            typeof(ShowCountTrueController).GetMethod("HideShower", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(clue, new object[] { numbers.Select(n => true).ToList() });
+            clue.HideAllNumber();
+            Assert.All(clue.texts, t => Assert.Equal(ThemeManager.theme.falseNumberColor, t.color));
+            // A pool made with a count alone waits for its prefab.
+            Assert.Equal(3, new LantaLin.Helper.ObjectPool<ShowCountTrueController>(3).Items.Length);
         }
     }
 }

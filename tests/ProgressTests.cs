@@ -157,6 +157,14 @@ namespace Tests
             Assert.DoesNotContain(Play.Board.showers.Cast<PlaceController>(), p => p.state == PlaceController.Type.Explotion);
             Assert.Equal("+" + trueCells, GameManager.UI.resultPage.count_txt.text);
             Assert.True(Play.Board.photo.gameObject.activeSelf);
+            // A picture whose renderer sits on a scaled child starts its move from that scale.
+            var picture = new GameObject("Picture").AddComponent<PhotoController>();
+            picture.sr = new GameObject("Sprite").AddComponent<SpriteRenderer>();
+            picture.sr.transform.parent = picture.transform;
+            picture.SetPos(Vector2.zero, Vector2.one * 2);
+            picture.Born(new Vector2(10, 0), Vector2.one);
+            Host.Frame();
+            Assert.InRange(picture.sr.transform.localScale.x, 1.9f, 2f);
             Host.Click("Double");
             Host.Wait(4);
             Assert.Equal(gems + 3 * (uint)trueCells, Count(LantaLin.SpecialData.NameCurrency.Gem));
@@ -221,6 +229,13 @@ namespace Tests
             OpenBoard();
             Assert.Equal(solution, Play.Board.matris.Cast<bool>());
             Assert.Equal(states, Play.Board.showers.Cast<PlaceController>().Select(p => p.state));
+
+            // Closed after the last cell but before the end sequence: the restored board still ends.
+            Solve();
+            Play.Restart();
+            OpenBoard();
+            Host.Wait(4);
+            Assert.True(GameManager.UI.resultPage.gameObject.activeSelf);
         }
     }
 }

@@ -24,6 +24,15 @@ namespace Tests
             return (rows, Row(Bord.userShower));
         }
 
+        static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
         static int SentScore() => int.Parse(Play.Log.Last(l => l.StartsWith("HScore : ")).Substring(9));
 
         [Fact]
@@ -49,6 +58,40 @@ namespace Tests
             Assert.Equal(Enumerable.Range(1, rows.Length).Select(i => i.ToString()), rows.Select(r => r[2]));
             var scores = rows.Select(r => int.Parse(r[1])).ToList();
             Assert.Equal(scores.OrderByDescending(s => s), scores);
+
+            // A pooled row shown again for a user with data gets that user's name.
+            Bord.poolShower.Items[0].Show(new LeaderBord.LeagueLeaderBord { user = new LeaderBord.UserLeaderBord { username = "guest9", data = "{}" } }, 1);
+            Assert.Equal("guest9", Bord.poolShower.Items[0].name_txt.text);
+
+            // A best above the top league's upper bound counts as the top league.
+            Bord.leages[^1].score = new Vector2Int(2000, 10000);
+            Bord.ShowLeaderBord(20000, LeaderBord.ScoreType.score_1);
+            Host.Wait(0.1f);
+            Assert.Equal("Diamond", Bord.leage.name);
+            Assert.False(Bord.loading_Panel.activeSelf);
+        }
+
+        [Fact]
+        public void ServerUnreachable_SignInAndLeaderBordEndWithoutHanging()
+        {
+            string before = UnityWebRequest.hostMap["games-hub.example"];
+            UnityWebRequest.hostMap["games-hub.example"] = "http://127.0.0.1:" + FreePort();
+            try
+            {
+                Play.Start();
+                Host.Wait(0.1f);
+                Assert.False(GameCenter.loading);
+                Assert.False(GameCenter.IsRegister);
+                Host.Menu("GameCenter", "Send Score ");
+                Host.Menu("GameCenter", "Show Leader Bord");
+                Host.Wait(0.1f);
+                Assert.False(Bord.loading_Panel.activeSelf);
+                Assert.DoesNotContain(Play.Log, l => l.StartsWith("Exception"));
+            }
+            finally
+            {
+                UnityWebRequest.hostMap["games-hub.example"] = before;
+            }
         }
 
         [Fact]
@@ -90,12 +133,8 @@ namespace Tests
         public void CheckCountry_RequestFails_LogsErrorAndCallsNothing()
         {
             Play.Start();
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
             string before = UnityWebRequest.hostMap["ip-api.com"];
-            UnityWebRequest.hostMap["ip-api.com"] = "http://127.0.0.1:" + port;
+            UnityWebRequest.hostMap["ip-api.com"] = "http://127.0.0.1:" + FreePort();
             try
             {
                 var ads = Object.FindObjectOfType<AdsHandler>();

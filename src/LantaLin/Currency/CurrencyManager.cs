@@ -55,7 +55,7 @@ namespace LantaLin.Currency
             }
 
             /// <summary>
-            /// The second argument is not read; any shortfall always opens the purchase prompt.
+            /// A shortfall opens the purchase prompt unless the second argument is false.
             /// </summary>
             public bool ChekCount(uint _count, bool _callNoCureency = true)
             {
@@ -64,7 +64,8 @@ namespace LantaLin.Currency
 
                 
 
-                ShowBuy();
+                if (_callNoCureency)
+                    ShowBuy();
               
 
                 return false;
@@ -257,8 +258,7 @@ namespace LantaLin.Currency
         }
 
         /// <summary>
-        /// Passes false for the prompt flag, but Currency.ChekCount ignores it, so a shortfall
-        /// still shows the prompt.
+        /// Passes false for the prompt flag, so a shortfall shows no prompt.
         /// </summary>
         public bool ChekCount(CurrencyNeeded[] _needed)
         {

@@ -44,9 +44,9 @@ namespace LantaLin.Currency
 
             targetCount = (int)_value;
 
-            // Step per frame, fixed from this frame's deltaTime: a gap of 100 with time 2 at
-            // deltaTime 0.02 moves 1 per frame, about 100 frames.
-            speed = Time.deltaTime * ((targetCount - nowCount) / time);
+            // Step per second; each frame moves speed times its deltaTime: a gap of 100 with time 2
+            // at deltaTime 0.02 moves 1 per frame, about 100 frames.
+            speed = (targetCount - nowCount) / time;
         }
 
         private void LateUpdate()
@@ -54,13 +54,13 @@ namespace LantaLin.Currency
             if (set)
             {
                 // Snaps to the target once under one step remains, so it never overshoots.
-                if (Mathf.Abs(targetCount - nowCount) < Mathf.Abs(speed))
+                if (Mathf.Abs(targetCount - nowCount) < Mathf.Abs(speed * Time.deltaTime))
                 {
                     set = false;
                     nowCount = targetCount;
                 }
                 else
-                    nowCount += speed;
+                    nowCount += speed * Time.deltaTime;
 
                 shower_Txt.text = ((int)nowCount).ToString();
             }

@@ -110,7 +110,7 @@ namespace LantaLin.Data
                 dbcmdUpdate_Insert.CommandText = string.Format(sqlQueryUpdate, stringTable);
                 AddParameter(dbcmdUpdate_Insert, "@value", _value);
                 AddParameter(dbcmdUpdate_Insert, "@key", _key);
-                dbcmdUpdate_Insert.ExecuteReader();
+                dbcmdUpdate_Insert.ExecuteNonQuery();
                 dbcmdUpdate_Insert.Dispose();
             }
             else
@@ -119,7 +119,7 @@ namespace LantaLin.Data
                     string.Format(sqlQueryInsert, stringTable);
                 AddParameter(dbcmdUpdate_Insert, "@key", _key);
                 AddParameter(dbcmdUpdate_Insert, "@value", _value);
-                dbcmdUpdate_Insert.ExecuteReader();
+                dbcmdUpdate_Insert.ExecuteNonQuery();
                 dbcmdUpdate_Insert.Dispose();
             }
 
@@ -166,7 +166,7 @@ namespace LantaLin.Data
                 dbcmdUpdate_Insert.CommandText = string.Format(sqlQueryUpdate, intTable);
                 AddParameter(dbcmdUpdate_Insert, "@value", _value);
                 AddParameter(dbcmdUpdate_Insert, "@key", _key);
-                dbcmdUpdate_Insert.ExecuteReader();
+                dbcmdUpdate_Insert.ExecuteNonQuery();
                 dbcmdUpdate_Insert.Dispose();
             }
             else
@@ -175,7 +175,7 @@ namespace LantaLin.Data
                     string.Format(sqlQueryInsert, intTable);
                 AddParameter(dbcmdUpdate_Insert, "@key", _key);
                 AddParameter(dbcmdUpdate_Insert, "@value", _value);
-                dbcmdUpdate_Insert.ExecuteReader();
+                dbcmdUpdate_Insert.ExecuteNonQuery();
                 dbcmdUpdate_Insert.Dispose();
             }
 
@@ -222,7 +222,7 @@ namespace LantaLin.Data
                 dbcmdUpdate_Insert.CommandText = string.Format(sqlQueryUpdate, floatTable);
                 AddParameter(dbcmdUpdate_Insert, "@value", _value);
                 AddParameter(dbcmdUpdate_Insert, "@key", _key);
-                dbcmdUpdate_Insert.ExecuteReader();
+                dbcmdUpdate_Insert.ExecuteNonQuery();
                 dbcmdUpdate_Insert.Dispose();
             }
             else
@@ -231,7 +231,7 @@ namespace LantaLin.Data
                     string.Format(sqlQueryInsert, floatTable);
                 AddParameter(dbcmdUpdate_Insert, "@key", _key);
                 AddParameter(dbcmdUpdate_Insert, "@value", _value);
-                dbcmdUpdate_Insert.ExecuteReader();
+                dbcmdUpdate_Insert.ExecuteNonQuery();
                 dbcmdUpdate_Insert.Dispose();
             }
 
@@ -280,7 +280,7 @@ namespace LantaLin.Data
                 dbcmdUpdate_Insert.CommandText = string.Format(sqlQueryUpdate, boolTable);
                 AddParameter(dbcmdUpdate_Insert, "@value", _value);
                 AddParameter(dbcmdUpdate_Insert, "@key", _key);
-                dbcmdUpdate_Insert.ExecuteReader();
+                dbcmdUpdate_Insert.ExecuteNonQuery();
                 dbcmdUpdate_Insert.Dispose();
             }
             else
@@ -289,7 +289,7 @@ namespace LantaLin.Data
                     string.Format(sqlQueryInsert, boolTable);
                 AddParameter(dbcmdUpdate_Insert, "@key", _key);
                 AddParameter(dbcmdUpdate_Insert, "@value", _value);
-                dbcmdUpdate_Insert.ExecuteReader();
+                dbcmdUpdate_Insert.ExecuteNonQuery();
                 dbcmdUpdate_Insert.Dispose();
             }
 
@@ -364,6 +364,7 @@ namespace LantaLin.Data
         {
             Debug.Log("Delete Data");
             isInit = false;
+            dbconn.Close();
             Init();
             dbcmd = dbconn.CreateCommand();
             dbcmd.CommandText = "DELETE FROM Int; DELETE FROM Float; DELETE FROM String; DELETE FROM Bool; DELETE FROM DataGame;";
@@ -398,7 +399,9 @@ namespace LantaLin.Data
                       "  'Key' TEXT NOT NULL ," +
                       "  'Value' Text);";
             dbcmd.CommandText = sql;
-            dbcmd.ExecuteReader();
+            dbcmd.ExecuteNonQuery();
+            dbcmd.Dispose();
+            conn.Close();
         }
 
         //-> save Data
@@ -450,8 +453,8 @@ namespace LantaLin.Data
         private static Data cashData;
 
         /// <summary>
-        /// The argument is a table name, not a row key; reading both columns with GetString
-        /// requires every column to be stored as text.
+        /// The argument is a table name, not a row key; each value is read back as invariant text,
+        /// whatever its column type.
         /// </summary>
         public static string FindData(string _key)
         {
@@ -464,7 +467,7 @@ namespace LantaLin.Data
             {
                 cashData = new Data();
                 cashData.Key = reader.GetString(0);
-                cashData.Value = reader.GetString(1);
+                cashData.Value = Convert.ToString(reader.GetValue(1), System.Globalization.CultureInfo.InvariantCulture);
                 cashDatas.Add(cashData);
             }
 

@@ -80,7 +80,7 @@ namespace LantaLin.Data
                 dbcmdUpdate_Insert.CommandText = string.Format(sqlQueryUpdate, configTable);
                 AddParameter(dbcmdUpdate_Insert, "@value", _value);
                 AddParameter(dbcmdUpdate_Insert, "@key", _key);
-                dbcmdUpdate_Insert.ExecuteReader();
+                dbcmdUpdate_Insert.ExecuteNonQuery();
                 dbcmdUpdate_Insert.Dispose();
             }
             else
@@ -89,7 +89,7 @@ namespace LantaLin.Data
                     string.Format(sqlQueryInsert, configTable);
                 AddParameter(dbcmdUpdate_Insert, "@key", _key);
                 AddParameter(dbcmdUpdate_Insert, "@value", _value);
-                dbcmdUpdate_Insert.ExecuteReader();
+                dbcmdUpdate_Insert.ExecuteNonQuery();
                 dbcmdUpdate_Insert.Dispose();
             }
 
@@ -104,7 +104,7 @@ namespace LantaLin.Data
         }
 
         /// <summary>
-        /// Same copy-on-first-run logic as DataManager.Init, sharing the same LastSetDataBase
+        /// Same copy-on-first-run logic as DataManager.Init, with its own LastSetDesignDataBase
         /// PlayerPrefs key.
         /// </summary>
         private static void Init()
@@ -114,14 +114,12 @@ namespace LantaLin.Data
                 Debug.Log("bundleVersion:" + Application.version);
                 connection = Application.persistentDataPath + "/sgwjwlkldjiaDesignData.s3db";
 
-                // Because the version key is shared, if DataManager copied its file first for this
-                // version, this check skips copying the design file.
                 if (!File.Exists(connection) && Application.version !=
-                    PlayerPrefs.GetString("LastSetDataBase"))
+                    PlayerPrefs.GetString("LastSetDesignDataBase"))
                 {
                     Debug.Log("<------------ Update DataBase ----------------->");
 
-                    PlayerPrefs.SetString("LastSetDataBase", Application.version);
+                    PlayerPrefs.SetString("LastSetDesignDataBase", Application.version);
 
                     var load = new WWW("jar:file://" + Application.dataPath + "!/assets/" +
                                        "sgwjwlkldjiaDesignData.s3db");
@@ -160,7 +158,9 @@ namespace LantaLin.Data
                       "  'Key' TEXT NOT NULL ," +
                       "  'Value' Text);";
             dbcmd.CommandText = sql;
-            dbcmd.ExecuteReader();
+            dbcmd.ExecuteNonQuery();
+            dbcmd.Dispose();
+            conn.Close();
         }
 
         //-> save Data

@@ -30,11 +30,14 @@ namespace LantaLin.Helper
                 Items[i].name = prefab.name + i.ToString();
             }
         }
+        /// <summary>
+        /// No prefab is known yet, so the items are made by Init once prefab and parent are set.
+        /// </summary>
         public ObjectPool(int _count)
         {
             Items = new T[_count];
             lengthItems = _count;
-            for (int i = 0; i < lengthItems; i++)
+            for (int i = 0; i < lengthItems && prefab != null; i++)
             {
                 Items[i] = GameObject.Instantiate(prefab, parent);
                 Items[i].name = prefab.name + i.ToString();

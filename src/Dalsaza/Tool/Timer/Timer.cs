@@ -62,6 +62,8 @@ namespace Dalsaza.Tool.Timer {
             // modulo by zero throws.
             if ((int)(difference.TotalSeconds / period) > 0) {
                 RunFunction((int)(difference.TotalSeconds / period));
+                // RunFunction saved now: the part of the current period already passed is kept.
+                ObscuredPrefs.SetString("OldTime" + this.name, JsonConvert.SerializeObject(newTime.AddSeconds(-((int)difference.TotalSeconds % (int)period))));
             }
             timeRemind = ((int)period - (int)difference.TotalSeconds % (int)period);
             active = true;
@@ -74,6 +76,8 @@ namespace Dalsaza.Tool.Timer {
             TimeSpan difference = newTime - oldTime;
             if ((int)(difference.TotalSeconds / period) > 0) {
                 RunFunction((int)(difference.TotalSeconds / period));
+                // RunFunction saved now: the part of the current period already passed is kept.
+                ObscuredPrefs.SetString("OldTime" + this.name, JsonConvert.SerializeObject(newTime.AddSeconds(-((int)difference.TotalSeconds % (int)period))));
             }
             timeRemind = ((int)period - (int)difference.TotalSeconds % (int)period);
         }

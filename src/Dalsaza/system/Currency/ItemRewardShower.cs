@@ -49,9 +49,8 @@ namespace Dalsaza.system.Currency
             item = _item;
             // Turning active marks it busy in the pool.
             gameObject.SetActive(true);
-            // This uses target1 still holding the last flight's value. If target1 equals the new
-            // target, the point lies 5% of that distance behind the start, the opposite way.
-            target1 = _startPos + (target2 - target1)*-.05f;
+            // The first waypoint lies 5% of the flight's distance behind the start, the opposite way.
+            target1 = _startPos + (target2 - _startPos)*-.05f;
             firstTarget = true;
         }
 

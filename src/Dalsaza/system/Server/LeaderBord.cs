@@ -56,8 +56,8 @@ namespace Dalsaza.system.Server
         }
 
         /// <summary>
-        /// The last league whose range holds the score wins; null if none does, which then fails in
-        /// leadeBord.
+        /// The last league whose range holds the score wins; a score at or above the top league's
+        /// upper bound counts as the top league.
         /// </summary>
         public Leage FindLeage(int _score)
         {
@@ -65,7 +65,7 @@ namespace Dalsaza.system.Server
 
             for (int i = 0; i < leages.Length; i++)
             {
-                if (leages[i].Chek(_score))
+                if (leages[i].Chek(_score) || (i == leages.Length - 1 && _score >= leages[i].score.y))
                 {
                     _leage = leages[i];
                 }
@@ -229,10 +229,10 @@ namespace Dalsaza.system.Server
 
             yield return put.Send(GameCenter.url_Main + url_SendScore, Newtonsoft.Json.JsonConvert.SerializeObject(score),GameCenter.key);
             print(put.result);
-            // If the request failed or the result does not parse, root can be null and the status
-            // check throws.
-            RootLeaderBord root = Newtonsoft.Json.JsonConvert.DeserializeObject<RootLeaderBord>(put.result);
-            if (root.status == "successful")
+            // A failed request leaves the result empty, so root can be null.
+            RootLeaderBord root = null;
+            try { root = Newtonsoft.Json.JsonConvert.DeserializeObject<RootLeaderBord>(put.result); } catch (Newtonsoft.Json.JsonException) { }
+            if (root != null && root.status == "successful")
             {
                 // The score reply is read with the leaderboard model, so it is expected to use the
                 // same shape.
@@ -267,14 +267,15 @@ namespace Dalsaza.system.Server
             Get get = new Get();
 
             yield return get.Send(string.Format( GameCenter.url_Main+url_LeaderBord, LantaLin.SpecialData.GameID , countplayer , _type.ToString(),leage.name   ), GameCenter.key);
-            RootLeaderBord root = Newtonsoft.Json.JsonConvert.DeserializeObject<RootLeaderBord>(get.result);
-            if (root.status == "successful")
+            RootLeaderBord root = null;
+            try { root = Newtonsoft.Json.JsonConvert.DeserializeObject<RootLeaderBord>(get.result); } catch (Newtonsoft.Json.JsonException) { }
+            if (root != null && root.status == "successful")
             {
                 dataLeader = root.data;
                 ShowData();
             }
-            // If the status is not "successful" no rows appear, but the loading panel is still
-            // hidden.
+            // If the request failed or the status is not "successful" no rows appear, but the
+            // loading panel is still hidden.
             loading_Panel.SetActive(false);
         }
 

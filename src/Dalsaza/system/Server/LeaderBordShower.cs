@@ -16,12 +16,9 @@ namespace Dalsaza.system.Server
             gameObject.SetActive(true);
         
 
-            // The name is set only when data is empty; otherwise the pooled row keeps its old name
-            // text.
-            if (_user.user.data == string.Empty)
-            { 
-                name_txt.text = _user.user.username;
-            }
+            // The name is set whatever the user's data holds, so a pooled row never keeps its old
+            // name text.
+            name_txt.text = _user.user.username;
          
                 score_txt.text = _user.score_1.ToString();
                 rank_txt.text = _rank.ToString();

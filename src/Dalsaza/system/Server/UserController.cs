@@ -48,9 +48,11 @@ namespace Dalsaza.system.Server
             // An empty auth string goes out because no token exists yet.
             yield return post.Send(GameCenter.url_Main + url_Guest, JsonConvert.SerializeObject(configUSer), "");
 
-            GameCenter.Root root = JsonConvert.DeserializeObject<GameCenter.Root>(post.result);
-            print(root.status);
-            if (root.status == "successful")
+            // A failed request leaves the result empty, so root can be null.
+            GameCenter.Root root = null;
+            try { root = JsonConvert.DeserializeObject<GameCenter.Root>(post.result); } catch (JsonException) { }
+            print(root?.status);
+            if (root != null && root.status == "successful")
             {
                 // The setter stores the token, so IsRegister turns true.
                 GameCenter.key = root.data.access_token;
