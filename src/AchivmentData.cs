@@ -160,14 +160,14 @@ public class AchivmentData : ScriptableObject
     /// </summary>
     public CurrencyManager.CurrencyNeeded Reward(bool _useReward)
     {
-        CurrencyManager.CurrencyNeeded helper = new CurrencyManager.CurrencyNeeded();
-        helper.type = rewardType;
-        helper.count = (ObscuredUInt)giveReward;
+        CurrencyManager.CurrencyNeeded reward = new CurrencyManager.CurrencyNeeded();
+        reward.type = rewardType;
+        reward.count = giveReward;
         if (_useReward)
         {
             giveReward = 0;
             Save();
         }
-        return helper;
+        return reward;
     }
 }

@@ -167,7 +167,7 @@ public class GamePlayController : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             if (allowClick)
-                OnMouseDown1();
+                OnMousePressed();
             
 
         }
@@ -625,12 +625,12 @@ public class GamePlayController : MonoBehaviour
         {
             for (int j = 0; j < size.y; j++)
             {
-                NewMethod(i, j);
+                ResetPlace(i, j);
             }
         }
     }
 
-    private void NewMethod(int i, int j)
+    private void ResetPlace(int i, int j)
     {
         showers[i, j].ResetPlace();
 	}
@@ -638,7 +638,7 @@ public class GamePlayController : MonoBehaviour
     /// <summary>
     /// Start of a touch. Snapping nowPos to the touch makes the first hit test use the exact point.
     /// </summary>
-    void OnMouseDown1()
+    void OnMousePressed()
     {
         nowPos = targePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         cashPos = FoundClick();

@@ -28,7 +28,7 @@ public class Move : MonoBehaviour
     /// <summary>
     /// Sets position and target together so the object jumps there and stays.
     /// </summary>
-    public void SetPo(Vector3 _pos)
+    public void SetPos(Vector3 _pos)
     {
         transform.position = target = _pos;
     }

@@ -65,14 +65,14 @@ public class PhotoSort : MonoBehaviour
     /// Centre of the part's rectangle in the source texture, turned into world units and scaled by
     /// this object's world scale.
     /// </summary>
-    Vector2 FindPos(Sprite _texture)
+    Vector2 FindPos(Sprite _sprite)
     {
         Vector2 vector2 = transform.position;
 
-        vector2.x += ((_texture.textureRect.x + _texture.textureRect.width / 2) / _texture.pixelsPerUnit) *
+        vector2.x += ((_sprite.textureRect.x + _sprite.textureRect.width / 2) / _sprite.pixelsPerUnit) *
             transform.lossyScale.x;
 
-        vector2.y += ((_texture.textureRect.y + _texture.textureRect.height / 2) / _texture.pixelsPerUnit) *
+        vector2.y += ((_sprite.textureRect.y + _sprite.textureRect.height / 2) / _sprite.pixelsPerUnit) *
             transform.lossyScale.y;
 
         return vector2;

@@ -43,7 +43,7 @@ public class SeasonManager : MonoBehaviour
     internal void Init()
     {
         // Each season sits distanceX apart, so the camera goes straight to the current one.
-        camera.SetPo(new Vector3(season * distanceX, camera.transform.position.y, camera.transform.position.z));
+        camera.SetPos(new Vector3(season * distanceX, camera.transform.position.y, camera.transform.position.z));
 
         // A season index past the last one means every season is done.
         if (season >= seasons.Length)
@@ -101,7 +101,7 @@ public class SeasonManager : MonoBehaviour
         else
         {
             // Camera returns to the origin while a level is played.
-            camera.SetPo(new Vector3(0, camera.transform.position.y, camera.transform.position.z));
+            camera.SetPos(new Vector3(0, camera.transform.position.y, camera.transform.position.z));
             switch (seasons[season].levels[levelSeason].type)
             {
                 case TypeLevel.Easy:
@@ -162,7 +162,7 @@ public class SeasonManager : MonoBehaviour
     public void BackToMainMenu()
     {
         GameManager.Instance.GamePlay().Save();
-        camera.SetPo(new Vector3(season * distanceX, camera.transform.position.y, camera.transform.position.z));
+        camera.SetPos(new Vector3(season * distanceX, camera.transform.position.y, camera.transform.position.z));
         GameManager.UI.selectLevel.Show();
         GameManager.UI.hud.Hide();
         gameObject.SetActive(true);

@@ -314,9 +314,9 @@ namespace LantaLin.Currency
             Debug.LogError("not Found");
         }
 
-        public void AddCurrency(int _name, uint _count, string _category, string _item)
+        public void AddCurrency(int _index, uint _count, string _category, string _item)
         {
-            dataDesing.Currencyies[_name].AddCurrency(_count, _category, _item);
+            dataDesing.Currencyies[_index].AddCurrency(_count, _category, _item);
         }
 
 
@@ -325,9 +325,9 @@ namespace LantaLin.Currency
             dataDesing.Currencyies[(int) _name.type].AddCurrency(_value, _category, _item);
         }
 
-        public void AddCurrency(CurrencyNeeded _name, string _category, string _item)
+        public void AddCurrency(CurrencyNeeded _needed, string _category, string _item)
         {
-            dataDesing.Currencyies[(int) _name.type].AddCurrency(_name.count, _category, _item);
+            dataDesing.Currencyies[(int) _needed.type].AddCurrency(_needed.count, _category, _item);
         }
 
         //-> function add currency but with start point star with shower
@@ -489,9 +489,9 @@ namespace LantaLin.Currency
         /// Adds the listener without a Transform, so LastShower is unaffected and it is never
         /// removed by RemoveEvent.
         /// </summary>
-        public void SetEvent(CurrencyNeeded _index, Action<uint> _event)
+        public void SetEvent(CurrencyNeeded _needed, Action<uint> _event)
         {
-            dataDesing.Currencyies[(int) _index.type].changeValueEvents += _event;
+            dataDesing.Currencyies[(int) _needed.type].changeValueEvents += _event;
         }
     }
 }

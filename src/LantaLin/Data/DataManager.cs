@@ -67,7 +67,7 @@ namespace LantaLin.Data
         /// A missing row falls back to PlayerPrefs under the same key, and only then to the
         /// default.
         /// </summary>
-        public static string GetString(string _key, string _DefaulVaue = "")
+        public static string GetString(string _key, string _defaultValue = "")
         {
             ChekInit();
             dbcmd = dbconn.CreateCommand();
@@ -85,7 +85,7 @@ namespace LantaLin.Data
             {
                 dbcmd.Dispose();
                 reader.Close();
-                return PlayerPrefs.GetString(_key, _DefaulVaue);
+                return PlayerPrefs.GetString(_key, _defaultValue);
             }
         }
 
@@ -127,7 +127,7 @@ namespace LantaLin.Data
             reader.Close();
         }
 
-        public static int GetInt(string _key, int _DefaulVaue = 0)
+        public static int GetInt(string _key, int _defaultValue = 0)
         {
             ChekInit();
             dbcmd = dbconn.CreateCommand();
@@ -147,7 +147,7 @@ namespace LantaLin.Data
             {
                 dbcmd.Dispose();
                 reader.Close();
-                return PlayerPrefs.GetInt(_key, _DefaulVaue);
+                return PlayerPrefs.GetInt(_key, _defaultValue);
             }
         }
 
@@ -183,7 +183,7 @@ namespace LantaLin.Data
             reader.Close();
         }
 
-        public static float GetFloat(string _key, float _DefaulVaue = 0f)
+        public static float GetFloat(string _key, float _defaultValue = 0f)
         {
             ChekInit();
             dbcmd = dbconn.CreateCommand();
@@ -203,7 +203,7 @@ namespace LantaLin.Data
             {
                 dbcmd.Dispose();
                 reader.Close();
-                return PlayerPrefs.GetFloat(_key, _DefaulVaue);
+                return PlayerPrefs.GetFloat(_key, _defaultValue);
             }
         }
 
@@ -243,7 +243,7 @@ namespace LantaLin.Data
         /// Unlike the other getters, a missing bool does not consult PlayerPrefs and returns the
         /// default directly.
         /// </summary>
-        public static bool GetBool(string _key, bool _DefaulVaue = false)
+        public static bool GetBool(string _key, bool _defaultValue = false)
         {
             ChekInit();
             dbcmd = dbconn.CreateCommand();
@@ -261,7 +261,7 @@ namespace LantaLin.Data
             {
                 dbcmd.Dispose();
                 reader.Close();
-                return _DefaulVaue;
+                return _defaultValue;
             }
         }
 
@@ -443,7 +443,6 @@ namespace LantaLin.Data
             for (var i = 0; i < tableName.Length; i++)
             {
                 datasList[i].Key = tableName[i];
-                datasList[i].Value = datasList[i].Value;
                 Setdata(datasList[i].Key, datasList[i].Value);
             }
         }
@@ -453,14 +452,13 @@ namespace LantaLin.Data
         private static Data cashData;
 
         /// <summary>
-        /// The argument is a table name, not a row key; each value is read back as invariant text,
-        /// whatever its column type.
+        /// Each value is read back as invariant text, whatever its column type.
         /// </summary>
-        public static string FindData(string _key)
+        public static string FindData(string _table)
         {
             ChekInit();
             dbcmd = dbconn.CreateCommand();
-            dbcmd.CommandText = string.Format(sqlQuerySelectAll, _key);
+            dbcmd.CommandText = string.Format(sqlQuerySelectAll, _table);
             reader = dbcmd.ExecuteReader();
             cashDatas = new List<Data>();
             while (reader.Read())
@@ -480,7 +478,7 @@ namespace LantaLin.Data
         /// Writes the given table's rows from a JSON array of Key and Value pairs: a key already there
         /// is updated, any other is inserted.
         /// </summary>
-        public static void Setdata(string _key, string _data)
+        public static void Setdata(string _table, string _data)
         {
             ChekInit();
             cashDatas = new List<Data>();
@@ -494,14 +492,14 @@ namespace LantaLin.Data
             {
                 dbcmd = dbconn.CreateCommand();
                 Debug.Log(cashDatas[i].Key + " | " + cashDatas[i].Value);
-                dbcmd.CommandText = string.Format(sqlQueryUpdate, _key);
+                dbcmd.CommandText = string.Format(sqlQueryUpdate, _table);
                 AddParameter(dbcmd, "@value", cashDatas[i].Value);
                 AddParameter(dbcmd, "@key", cashDatas[i].Key);
                 if (dbcmd.ExecuteNonQuery() == 0)
                 {
                     dbcmd.Dispose();
                     dbcmd = dbconn.CreateCommand();
-                    dbcmd.CommandText = string.Format(sqlQueryInsert, _key);
+                    dbcmd.CommandText = string.Format(sqlQueryInsert, _table);
                     AddParameter(dbcmd, "@key", cashDatas[i].Key);
                     AddParameter(dbcmd, "@value", cashDatas[i].Value);
                     dbcmd.ExecuteNonQuery();

@@ -42,7 +42,7 @@ namespace LantaLin.Data
         /// A missing key returns an empty string regardless of the default argument; Config.Load
         /// relies on that empty string.
         /// </summary>
-        public static string GetConfig(string _key, string _DefaulVaue = "")
+        public static string GetConfig(string _key, string _defaultValue = "")
         {
             ChekInit();
             dbcmd = dbconn.CreateCommand();

@@ -257,10 +257,10 @@ namespace Dalsaza.system.Server
         {
             leage = FindLeage(_highScore);
             score = _highScore;
-            StartCoroutine(leadeBord(_type));
+            StartCoroutine(showLeaderBord(_type));
         }
 
-        IEnumerator leadeBord(ScoreType _type)
+        IEnumerator showLeaderBord(ScoreType _type)
         {
             loading_Panel.SetActive(true);
 
