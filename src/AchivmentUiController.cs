@@ -33,7 +33,7 @@ public class AchivmentUiController : MonoBehaviour , ObjectPoolInterface
         name_txt.text = _data.detail;
         value_txt.text = _data.nowCount + "/" + _data.nowLevel;
         // Example: 45 of 100 fills 0.45 of the bar.
-        progesBar_img.fillAmount = (float)_data.nowCount * 1f / (float)_data.nowLevel;
+        progesBar_img.fillAmount = (float)_data.nowCount / _data.nowLevel;
         button.onClick.RemoveAllListeners();
         button.onClick.AddListener(()=> FindObjectOfType<AchivmentController>().GiveReward(_index));
         gameObject.SetActive(true);

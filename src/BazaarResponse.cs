@@ -13,7 +13,7 @@ public abstract class BazaarResponse
         this.Successful = successful;
     }
     
-    protected BazaarResponse(bool successful) : this((string) null, successful)
+    protected BazaarResponse(bool successful) : this(null, successful)
     {
     }
 
@@ -40,7 +40,7 @@ public class BazaarResponse<T> : BazaarResponse where T : class
         this.Body = body;
     }
     
-    public BazaarResponse(T body, bool successful) : this((string) null, body, successful)
+    public BazaarResponse(T body, bool successful) : this(null, body, successful)
     {
     }
 

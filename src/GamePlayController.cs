@@ -514,7 +514,7 @@ public class GamePlayController : MonoBehaviour
         if (hp.allow == false && state!=State.Hint1)
         {
             CurrencyManager.Instance.ShowNoCurrencyEvent(hp.type.type);
-            GameAnalytics.NewDesignEvent("Zero Heart",(float)GameManager.Season.season);
+            GameAnalytics.NewDesignEvent("Zero Heart", GameManager.Season.season);
             print("Not Enouf HP");
             return;
         }
@@ -1017,7 +1017,7 @@ public class GamePlayController : MonoBehaviour
 
     public uint CountHint()
     {
-        return (uint)CurrencyManager.Instance.GetCurrency(priceHint).GetValue();
+        return CurrencyManager.Instance.GetCurrency(priceHint).GetValue();
     }
 
     public void SetState(State _state)

@@ -68,7 +68,7 @@ public class HPController : MonoBehaviour
             TimeSpan nowSpan = DateTime.Now - lastTime;
             // Whole refill periods passed, capped at the room left; e.g. 75 s away at 20 s per life
             // gives 3 lives.
-            ObscuredUInt heartAdd = (ObscuredUInt)Math.Clamp(
+            ObscuredUInt heartAdd = Math.Clamp(
                 (uint)(nowSpan.TotalSeconds / timeFillHeart), 0, hpCapecity - nowHp);
 
             AddHp(heartAdd);

@@ -40,7 +40,7 @@ public class PhotoController : MonoBehaviour
         {
             // Share of distance covered drives the scale; e.g. 10 units total with 4 left gives
             // 0.6 of the way to targetScale.
-            sr.transform.localScale = Vector3.Lerp(firstScale, targetScale, (distance - Vector2.Distance((Vector2)transform.position, target)) / distance);
+            sr.transform.localScale = Vector3.Lerp(firstScale, targetScale, (distance - Vector2.Distance(transform.position, target)) / distance);
         }
         if (transform.position == target)
         {

@@ -30,7 +30,7 @@ public class RewardPage : MonoBehaviour, UiManager.Page
     {
         // The float range includes both ends and the cast truncates. For example, min 10 and max
         // 20 almost always yields 10–19, and 20 only on an exact hit.
-        uint _reward = (uint)UnityEngine.Random.Range((float)(uint)minReward, (float)(uint)MaxReward);
+        uint _reward = (uint)UnityEngine.Random.Range((float)minReward, (float)MaxReward);
         ani.SetTrigger("Open");
         print("Reward => " + _reward);
         countReward_txt.text = "+" + _reward.ToString();

@@ -17,7 +17,7 @@ namespace LantaLin.Currency
         private void OnEnable()
         {
             CurrencyManager.Instance.AddEvent(currency.type, UpdateValue, transform);
-            Init((uint)CurrencyManager.Instance.GetCurrency(currency).GetValue());
+            Init(CurrencyManager.Instance.GetCurrency(currency).GetValue());
         }
 
         private void OnDisable()

@@ -63,9 +63,9 @@ namespace Dalsaza.Tool.Timer {
             if ((int)(difference.TotalSeconds / period) > 0) {
                 RunFunction((int)(difference.TotalSeconds / period));
                 // RunFunction saved now: the part of the current period already passed is kept.
-                ObscuredPrefs.SetString("OldTime" + this.name, JsonConvert.SerializeObject(newTime.AddSeconds(-((int)difference.TotalSeconds % (int)period))));
+                ObscuredPrefs.SetString("OldTime" + this.name, JsonConvert.SerializeObject(newTime.AddSeconds(-((int)difference.TotalSeconds % period))));
             }
-            timeRemind = ((int)period - (int)difference.TotalSeconds % (int)period);
+            timeRemind = (period - (int)difference.TotalSeconds % period);
             active = true;
         }
         public void Difference() {
@@ -77,9 +77,9 @@ namespace Dalsaza.Tool.Timer {
             if ((int)(difference.TotalSeconds / period) > 0) {
                 RunFunction((int)(difference.TotalSeconds / period));
                 // RunFunction saved now: the part of the current period already passed is kept.
-                ObscuredPrefs.SetString("OldTime" + this.name, JsonConvert.SerializeObject(newTime.AddSeconds(-((int)difference.TotalSeconds % (int)period))));
+                ObscuredPrefs.SetString("OldTime" + this.name, JsonConvert.SerializeObject(newTime.AddSeconds(-((int)difference.TotalSeconds % period))));
             }
-            timeRemind = ((int)period - (int)difference.TotalSeconds % (int)period);
+            timeRemind = (period - (int)difference.TotalSeconds % period);
         }
         public void Calculate() {
             // Counts down by the fixed step, so it depends on FixedUpdate running only while

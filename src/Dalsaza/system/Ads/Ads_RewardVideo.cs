@@ -34,7 +34,7 @@ namespace Dalsaza.system.Ads
             value.type = rewardType.type;
             // Random.Range with floats includes max, and the cast to uint truncates, so min=10,
             // max=20 gives 10..20, with 20 only on an exact hit.
-            value.count = (ObscuredUInt)(uint)Random.Range((float)(uint)min, (float)(uint)max);
+            value.count = (uint)Random.Range((float)min, (float)max);
             // The final true is passed through with the ad object's position as the start point
             // for the currency animation.
             CurrencyManager.Instance.AddCurrency(value, transform.position,"Ads:",name, true);
