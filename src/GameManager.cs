@@ -1,3 +1,4 @@
+using LantaLin;
 using LantaLin.Client.Sound;
 using LantaLin.Helper.Singleton;
 using UnityEngine;
@@ -36,7 +37,7 @@ public class GameManager : Singleton<GameManager>
     [ContextMenu("Play sound")]
     void Start() 
     {
-        Singleton<SoundController>.Instance.Play(0);
+        Singleton<SoundController>.Instance.Play((int)SpecialData.Sound.Matn.Main);
 
     }
     private void OnApplicationQuit()

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
+using LantaLin;
 using LantaLin.Helper;
 using Newtonsoft.Json;
 using UnityEngine.Events;
@@ -92,8 +93,8 @@ public class GamePlayController : MonoBehaviour
                 highScoreEffect.SetActive(false);
                 highScoreEffect.SetActive(true);
                 showEffectHS = false;
-                SoundController.Instance.Play(1005);
-                SoundController.Instance.Play(1006);
+                SoundController.Instance.Play((int)SpecialData.Sound.SFX.EndLevel_Dast);
+                SoundController.Instance.Play((int)SpecialData.Sound.SFX.EndLevel_speak);
                 GameManager.UI.hud.SetBestCombo(value, true);
             }
             else
@@ -552,7 +553,7 @@ public class GamePlayController : MonoBehaviour
                 {
                     poolHintEffect.EmptyObject.Show(showers[_pos.x, _pos.y].transform.position, false);
                     CurrencyManager.Instance.UseCurrency(priceHint, "Level", level.type.ToString());
-                    SoundController.Instance.Play(1004);
+                    SoundController.Instance.Play((int)SpecialData.Sound.SFX.Hint);
                     SetState(State.True);
                 }
                 else
@@ -579,7 +580,7 @@ public class GamePlayController : MonoBehaviour
                 showEffectHS = true;
                 showers[_pos.x, _pos.y].SetSprite(PlaceController.Type.Empety , PlaceController.TypeEffect.False);
 
-                SoundController.Instance.Play(1002);
+                SoundController.Instance.Play((int)SpecialData.Sound.SFX.False);
             }
         }
         else
@@ -594,7 +595,7 @@ public class GamePlayController : MonoBehaviour
                 countTrue = 0;
                 showEffectHS = true;
                 showers[_pos.x, _pos.y].SetSprite(PlaceController.Type.Explotion, PlaceController.TypeEffect.False);
-                SoundController.Instance.Play(1002);
+                SoundController.Instance.Play((int)SpecialData.Sound.SFX.False);
             }
             
         }
@@ -819,7 +820,7 @@ public class GamePlayController : MonoBehaviour
         }
 
         // Pitch rises by 0.1 for each scoring tap in one drag: 1.5 on the sixth tap, capped at 3.
-        SoundController.Instance.Play(1001,Mathf.Clamp(1f+(countClick/10f),1f,3f));
+        SoundController.Instance.Play((int)SpecialData.Sound.SFX.True,Mathf.Clamp(1f+(countClick/10f),1f,3f));
         countTrue = countTrue + _count;
         countClick++;
         addCountShower.EmptyObject.Born(_pos,_count);
@@ -859,7 +860,7 @@ public class GamePlayController : MonoBehaviour
         cashShowerEffect.transform.eulerAngles = new Vector3(90.0f,0,0);
         cashShowerEffect.Show(showers[(size.x/2), _index.y].transform.position, false);
 
-        SoundController.Instance.Play(1003);
+        SoundController.Instance.Play((int)SpecialData.Sound.SFX.True_Row);
 
         if (_add)
             ShowCountTrueCount(showers[_index.x, _index.y].transform.position, _num);
@@ -897,7 +898,7 @@ public class GamePlayController : MonoBehaviour
         cashShowerEffect = poolRowEffect.EmptyObject;
         cashShowerEffect.transform.eulerAngles = new Vector3(0,90.0f, 0);
         cashShowerEffect.Show(showers[_index.x, (size.y / 2)].transform.position, false);
-        SoundController.Instance.Play(1003);
+        SoundController.Instance.Play((int)SpecialData.Sound.SFX.True_Row);
         if (_add)
             ShowCountTrueCount(showers[_index.x, _index.y].transform.position, _num);
         return _num;
@@ -1131,8 +1132,8 @@ public class GamePlayController : MonoBehaviour
         // Clearing the flag and the saved data makes the next Play generate a new board.
         isPlaying = false;
         ObscuredPrefs.Set("Data", string.Empty);
-        SoundController.Instance.Play(1005);
-        SoundController.Instance.Play(1006);
+        SoundController.Instance.Play((int)SpecialData.Sound.SFX.EndLevel_Dast);
+        SoundController.Instance.Play((int)SpecialData.Sound.SFX.EndLevel_speak);
         GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, level.type.ToString());
     }
 
