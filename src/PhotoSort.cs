@@ -38,7 +38,6 @@ public class PhotoSort : MonoBehaviour
 
 
         SeasonController seasonController = this.GetComponent<SeasonController>();
-        seasonController.levels = new LevelController[length];
         // The season then shares the same array as this tool.
         seasonController.levels = levels;
     }

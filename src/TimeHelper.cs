@@ -8,15 +8,13 @@ public class TimeHelper
     public static string ConvertIntToTime(int _time)
     {
         TimeSpan time = TimeSpan.FromSeconds(_time);
-        string formattedTime = time.ToString(@"mm\:ss");
-        return formattedTime;
+        return time.ToString(@"mm\:ss");
     }
 
     public static string ConvertIntToTime(float _time)
     {
         // Fractions are truncated by the format: 59.9 gives "00:59".
         TimeSpan time = TimeSpan.FromSeconds(_time);
-        string formattedTime = time.ToString(@"mm\:ss");
-        return formattedTime;
+        return time.ToString(@"mm\:ss");
     }
 }

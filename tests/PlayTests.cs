@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Jobs 1-4: start, main menu, level map, playing a board.</summary>
+    /// <summary>Start, main menu, level map, playing a board.</summary>
     public class PlayTests
     {
         static GameObject Find(string name) => EngineHost.Objects.First(g => g.name == name);

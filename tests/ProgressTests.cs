@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Jobs 5-10: hearts, hints, best combo and league, finishing levels and seasons, leaving and resuming.</summary>
+    /// <summary>Hearts, hints, best combo and league, finishing levels and seasons, leaving and resuming.</summary>
     public class ProgressTests
     {
         static uint Count(LantaLin.SpecialData.NameCurrency type) => CurrencyManager.Instance.CountCurrency((int)type);

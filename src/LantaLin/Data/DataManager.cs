@@ -381,8 +381,7 @@ namespace LantaLin.Data
         {
             var conn = new SqliteConnection(connection); //Open connection to the database.
             conn.Open();
-            IDbCommand dbcmd;
-            dbcmd = conn.CreateCommand();
+            IDbCommand dbcmd = conn.CreateCommand();
             var sql = "CREATE TABLE IF NOT EXISTS 'String' (" +
                       "  'Key' TEXT NOT NULL ," +
                       "  'Value' TEXT);" +

@@ -152,8 +152,7 @@ namespace LantaLin.Data
         {
             var conn = new SqliteConnection(connection); //Open connection to the database.
             conn.Open();
-            IDbCommand dbcmd;
-            dbcmd = conn.CreateCommand();
+            IDbCommand dbcmd = conn.CreateCommand();
             var sql = "CREATE TABLE IF NOT EXISTS 'DataGame' (" +
                       "  'Key' TEXT NOT NULL ," +
                       "  'Value' Text);";

@@ -45,9 +45,8 @@ namespace Dalsaza.Controller.Rate {
             Show();
         }
         public void RateUs() {
-            string packageName = "";
             //myket
-            packageName = "myket://comment?id=" + Application.identifier;
+            string packageName = "myket://comment?id=" + Application.identifier;
             try {
                 AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
                 AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
