@@ -253,23 +253,23 @@ public class GamePlayController : MonoBehaviour
         poolRowEffect.Init();
     }
 
-    [HeaderAttribute("-> Shower")]
+    [Header("-> Shower")]
     public Config configShower;
     public Vector2Int firstPosClick;
     public Vector2Int secondPosClick;
     public Vector2Int cashPos;
     bool typeMove;
     public ObjectPool<PlaceController> poolShower;
-    [HeaderAttribute("-> Shower True Count")]
+    [Header("-> Shower True Count")]
     public ShowCountTrueController[] showersRow;
-    [HeaderAttribute("-> Shower True Count")]
+    [Header("-> Shower True Count")]
     public ShowCountTrueController[] showersColum;
     public ObjectPool<ShowCountTrueController> poolShowerRow;
     public ObjectPool<ShowCountTrueController> poolShowerColum;
     public ObjectPool<ShowAddCount> addCountShower;
 
 
-    [HeaderAttribute("-> Select State")]
+    [Header("-> Select State")]
     public State state;
     public ClickerItemController changeType;
     public Animator selectState;
@@ -280,20 +280,20 @@ public class GamePlayController : MonoBehaviour
         Hint1
     }
 
-    [HeaderAttribute("-> HP")]
+    [Header("-> HP")]
     public HPController hp;
 
-    [HeaderAttribute("-> Photo")]
+    [Header("-> Photo")]
     public PhotoController photo;
 
-    [HeaderAttribute("-> Coin")]
+    [Header("-> Coin")]
     public CoinManager coin;
     public CurrencyManager.CurrencyNeeded reward;
 
     [SerializeField]
     private int nextTarget;
 
-    [HeaderAttribute("-> Effect")]
+    [Header("-> Effect")]
     public ObjectPool<EffectShower> poolDestoryEffect;
     public ObjectPool<EffectShower> poolHintEffect;
     public ObjectPool<EffectShower> poolRowEffect;

@@ -57,14 +57,14 @@ namespace LantaLin.Currency
             /// <summary>
             /// A shortfall opens the purchase prompt unless the second argument is false.
             /// </summary>
-            public bool ChekCount(uint _count, bool _callNoCureency = true)
+            public bool ChekCount(uint _count, bool _callNoCurrency = true)
             {
                 if (nowCount >= _count)
                     return true;
 
                 
 
-                if (_callNoCureency)
+                if (_callNoCurrency)
                     ShowBuy();
               
 

@@ -154,7 +154,7 @@ namespace LantaLin.Client.Sound
             public string name;
             public AudioMixerGroup mixer;
             [HideInInspector] public int length;
-            [NonReorderableAttribute] public Sound[] sounds;
+            [NonReorderable] public Sound[] sounds;
             public void Init()
             {
                 length = sounds.Length;
